@@ -1,0 +1,6 @@
+/// <summary>
+/// Moves the game's camera.
+/// </summary>
+public interface ICameraController
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Ticked after the frame's other updates.
+/// </summary>
+public interface ILateTickable
+{
+	void LateTick(float deltaTime);
+}
