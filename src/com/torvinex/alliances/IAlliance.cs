@@ -1,0 +1,6 @@
+namespace com.torvinex.alliances
+{
+	public interface IAlliance
+	{
+	}
+}
