@@ -70,7 +70,7 @@ namespace com.torvinex.pangolin.ui.alliance
         private void HandleAllianceLeftError(int errorCode, string errorString)
         {
             BasicDialog.AppendSequence(new BasicDialog.Parameters(
-                Lang.Tran("alliance-created", "ErrorCode", errorCode.ToString(CultureInfo.InvariantCulture), "There was a problem creating your crew ([ErrorCode]), please try again later"), false,
+                Lang.Tran("alliance-left-error", "ErrorCode", errorCode.ToString(CultureInfo.InvariantCulture), "There was a problem leaving your crew ([ErrorCode]), please try again later"), false,
                 new BasicDialog.Button[] {new BasicDialog.Button {Text = Lang.Tran("button-ok"), IsClose = true}}));
         }
 
