@@ -9,7 +9,7 @@ using Xunit;
 
 public class Tests
 {
-	private static AllianceServer server = new AllianceServer();
+	private static AllianceServer server;
 
 	private static string Start(string clide, string name, int highscore)
 	{
