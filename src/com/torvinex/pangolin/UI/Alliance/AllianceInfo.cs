@@ -96,9 +96,9 @@ namespace com.torvinex.pangolin.ui.alliance
             }
         }
 
-        public void SetupAlliance(Alliance myAlliance)
+        public void SetupAlliance(Alliance alliance)
         {
-            Setup(myAlliance);
+            Setup(alliance);
         }
     }
 }

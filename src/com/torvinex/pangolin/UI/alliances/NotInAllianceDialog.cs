@@ -32,7 +32,7 @@ namespace com.torvinex.pangolin.ui.alliances
         {
             base.Init(rootUI);
             // Called after base.Init. Errors are only logged, so the recommended list stays empty.
-            App.Instance.Profile.Alliance.StartFindRecommendedAlliances(alliances => { HandleRecommendedAlliances(alliances);},
+            App.Instance.Profile.Alliance.StartFindRecommendedAlliances(HandleRecommendedAlliances,
                 (errorCode, message) =>
                 {
                     Logger.ErrorCh("Alliance", errorCode, message);
@@ -56,8 +56,7 @@ namespace com.torvinex.pangolin.ui.alliances
 				// Instantiate followed by SetParent with false keeps the prefab's local layout
 				// under the scroll content.
 				var allianceItem = Instantiate(allianceItemPrefab);
-				var rt = allianceItem.GetComponent<Transform>();
-				rt.SetParent(scrollViewContent, false);
+				allianceItem.transform.SetParent(scrollViewContent, false);
 				// Only AllianceInfo.Setup is called, and it also stores the alliance used by its
 				// ClickJoinAlliance.
 				allianceItem.Setup(alliance);
